@@ -1,0 +1,44 @@
+using UnityEngine;
+
+public class UserHealth : MonoBehaviour
+{
+    public GamePlayManager gpm;
+
+    public GameObject health1;
+
+    public GameObject health2;
+
+    public GameObject health3;
+
+    public GameObject health4;
+
+    public GameObject health5;
+
+    private void Start()
+    {
+    }
+
+    public void changeHealth()
+    {
+        // Each call hides one icon, from health5 down to health1. It relies on being called after
+        // every increment of hitCount. Counts outside 1–5 change nothing.
+        switch (GameConstants.hitCount)
+        {
+            case 1:
+                this.health5.SetActive(false);
+                break;
+            case 2:
+                this.health4.SetActive(false);
+                break;
+            case 3:
+                this.health3.SetActive(false);
+                break;
+            case 4:
+                this.health2.SetActive(false);
+                break;
+            case 5:
+                this.health1.SetActive(false);
+                break;
+        }
+    }
+}
