@@ -1391,7 +1391,7 @@ public class GamePlayManager : MonoBehaviour {
 		if (!GameConstants.grenadeCheck) {
 			player.GetComponent<Animator> ().SetBool ("isThrow", true);
 			GameConstants.grenadeCheck = true;
-			Invoke ("test", 0.5f);
+			Invoke ("resetThrow", 0.5f);
 		}
 	}
 	public void resetThrow(){
@@ -1723,7 +1723,7 @@ public class GamePlayManager : MonoBehaviour {
 	/* Level Complete Het */
 	public void LevelComplete(){
 		if (!adCheck) {
-			Analytics.LogLevelComplete (GameConstants.activeLevel-1);
+			Analytics.LogLevelComplete (GameConstants.activeLevel);
 			levelCompletePanel.SetActive (true);
 			GameConstants.isLevelComplete = true;
 			mainCanvas.SetActive (false);

@@ -7,7 +7,7 @@ public class TriangleExplosion : MonoBehaviour
 	void Start()
     {
 		// Splits the mesh into triangles and hides the original renderer.
-		StartCoroutine("SplitMesh");
+		StartCoroutine("SplitMesh", false);
     }
 
 	public IEnumerator SplitMesh(bool destroy)
