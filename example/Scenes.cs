@@ -106,7 +106,7 @@ public static class Scenes
     static GameObject Car(string name, GameObject parent, GamePlayManager gpm, float x, float z, bool levelCar = false, bool helpCar = false, bool straight = false)
     {
         GameObject car = Make(name, parent, tag: "Traffic", x: x, z: z);
-        car.AddComponent<BoxCollider>().isTrigger = true;
+        car.AddComponent<BoxCollider>();
         car.AddComponent<Rigidbody>();
         car.AddComponent<SWS.splineMove>().enabled = !straight;
         car.AddComponent<StraightTraffic>().enabled = straight;

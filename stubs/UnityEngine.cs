@@ -549,7 +549,6 @@ namespace UnityEngine
     public class Collider : Component
     {
         public bool enabled = true;
-        public bool isTrigger;
     }
 
     public class BoxCollider : Collider { }
@@ -566,7 +565,6 @@ namespace UnityEngine
     {
         public Vector3 velocity;
         public bool isKinematic;
-        public float mass = 1f;
 
         /// <summary>Pushes the body away from position, less with distance, none beyond radius.</summary>
         public void AddExplosionForce(float explosionForce, Vector3 explosionPosition, float explosionRadius)
@@ -575,7 +573,7 @@ namespace UnityEngine
             float distance = away.magnitude;
             if (distance > explosionRadius) return;
             Vector3 direction = distance > 1e-5f ? away / distance : Vector3.up;
-            velocity = velocity + direction * (explosionForce * (1f - distance / explosionRadius) * Time.fixedDeltaTime / mass);
+            velocity = velocity + direction * (explosionForce * (1f - distance / explosionRadius) * Time.fixedDeltaTime);
         }
 
         public void MoveRotation(Quaternion rot) { transform.rotation = rot; }
@@ -939,8 +937,7 @@ namespace UnityEngine
         /// <summary>Clears every object, timer, saved value and service state, for a test.</summary>
         public static void Clear()
         {
-            objects.ForEach(o => o.destroyed = true);
-            objects.Clear();
+            Live().Where(o => o.transform.parent == null).ToList().ForEach(DestroyNow);
             invokes.Clear();
             coroutines.Clear();
             doomed.Clear();
