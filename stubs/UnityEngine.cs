@@ -29,12 +29,6 @@ namespace UnityEngine
             go.keptOnLoad = true;
         }
 
-        public static T Instantiate<T>(T original) where T : Object
-        {
-            GameObject source = original as GameObject ?? (original as Component).gameObject;
-            return Instantiate(original, source.transform.position, source.transform.rotation, null);
-        }
-
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
         {
             return Instantiate(original, position, rotation, null);
@@ -204,12 +198,6 @@ namespace UnityEngine
 
         public T GetComponent<T>() { return gameObject.GetComponent<T>(); }
 
-        public T GetComponentInParent<T>() { return gameObject.GetComponentInParent<T>(); }
-
-        public T[] GetComponentsInChildren<T>() { return gameObject.GetComponentsInChildren<T>(); }
-
-        public T GetComponentInChildren<T>() { return gameObject.GetComponentInChildren<T>(); }
-
         internal virtual Component Copy()
         {
             return (Component)MemberwiseClone();
@@ -373,11 +361,6 @@ namespace UnityEngine
             Vector3 toTarget = target - current;
             float distance = toTarget.magnitude;
             return distance <= maxDistanceDelta ? target : current + toTarget / distance * maxDistanceDelta;
-        }
-
-        public override string ToString()
-        {
-            return string.Format(System.Globalization.CultureInfo.InvariantCulture, "({0:F2}, {1:F2}, {2:F2})", x, y, z);
         }
     }
 
@@ -717,7 +700,7 @@ namespace UnityEngine
             return new[] { root }.Concat(root.transform.children.SelectMany(c => Tree(c.gameObject)));
         }
 
-        /// <summary>Runs the game for the given seconds, in frames of 0.02 s.</summary>
+        /// <summary>Runs the game for the given seconds, in frames of 0.02 s; at least one frame.</summary>
         public static void Run(float seconds)
         {
             for (int i = 0; i < Math.Max(1, (int)Math.Round(seconds / Frame)); i++)
