@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
@@ -40,9 +41,9 @@ public static class Scenes
     /// <summary>The scene's component of that type, on an active object if there is one.</summary>
     public static Component FindComponent(Type type)
     {
+        MethodInfo getComponent = typeof(GameObject).GetMethod("GetComponent").MakeGenericMethod(type);
         return built.Where(o => o).OrderBy(o => o.activeInHierarchy ? 0 : 1)
-            .Select(o => o.GetComponentsInChildren<Component>().FirstOrDefault(c => c.gameObject == o && type.IsInstanceOfType(c)))
-            .FirstOrDefault(c => c != null);
+            .Select(o => (Component)getComponent.Invoke(o, null)).FirstOrDefault(c => c != null);
     }
 
     public static GameObject Spawn(string prefab, string at)

@@ -872,10 +872,10 @@ namespace UnityEngine
             return copy;
         }
 
-        /// <summary>Destroys every object but those kept with DontDestroyOnLoad, for a scene load.</summary>
-        internal static void Unload()
+        /// <summary>Destroys every object but those kept with DontDestroyOnLoad (all of them for a test).</summary>
+        internal static void Unload(bool all = false)
         {
-            foreach (GameObject o in Live().Where(o => o.transform.parent == null && !o.keptOnLoad))
+            foreach (GameObject o in Live().Where(o => o.transform.parent == null && (all || !o.keptOnLoad)))
             {
                 DestroyNow(o);
             }
@@ -886,10 +886,15 @@ namespace UnityEngine
             return o.GetComponent<Collider>() ?? o.AddComponent<BoxCollider>();
         }
 
+        static void SendTo(GameObject o, string message, object argument)
+        {
+            Send(o.components.OfType<MonoBehaviour>().ToList(), message, argument);
+        }
+
         static void Trigger(GameObject a, GameObject b, string message)
         {
-            Send(a.components.OfType<MonoBehaviour>().ToList(), message, ColliderOf(b));
-            Send(b.components.OfType<MonoBehaviour>().ToList(), message, ColliderOf(a));
+            SendTo(a, message, ColliderOf(b));
+            SendTo(b, message, ColliderOf(a));
         }
 
         /// <summary>The two objects' triggers meet: OnTriggerEnter now, OnTriggerStay each step until they part.</summary>
@@ -908,8 +913,8 @@ namespace UnityEngine
         /// <summary>The two objects collide: OnCollisionEnter to both.</summary>
         public static void Collide(GameObject a, GameObject b)
         {
-            Send(a.components.OfType<MonoBehaviour>().ToList(), "OnCollisionEnter", new Collision(ColliderOf(b)));
-            Send(b.components.OfType<MonoBehaviour>().ToList(), "OnCollisionEnter", new Collision(ColliderOf(a)));
+            SendTo(a, "OnCollisionEnter", new Collision(ColliderOf(b)));
+            SendTo(b, "OnCollisionEnter", new Collision(ColliderOf(a)));
         }
 
         public static void Quit()
@@ -920,7 +925,7 @@ namespace UnityEngine
         /// <summary>Clears every object, timer, saved value and service state, for a test.</summary>
         public static void Clear()
         {
-            Live().Where(o => o.transform.parent == null).ToList().ForEach(DestroyNow);
+            Unload(all: true);
             invokes.Clear();
             coroutines.Clear();
             doomed.Clear();
