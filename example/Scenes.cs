@@ -131,9 +131,8 @@ public static class Scenes
         GamePlayManager gpm = manager.AddComponent<GamePlayManager>();
         LevelManager lm = manager.AddComponent<LevelManager>();
         Timer timer = manager.AddComponent<Timer>();
-        UserHealth userHealth = manager.AddComponent<UserHealth>();
         DialogScript dialog = manager.AddComponent<DialogScript>();
-        rewardedVideo.gpm = lm.gpm = timer.gpm = userHealth.gpm = gpm;
+        rewardedVideo.gpm = lm.gpm = timer.gpm = gpm;
         gpm.lm = lm;
         gpm.time = timer;
         gpm.dialogScript = dialog;
@@ -150,11 +149,7 @@ public static class Scenes
         gpm.kills = Label("kills", hud, "0");
         gpm.killbar = Make("killbar", hud);
         gpm.stars = Enumerable.Range(1, 5).Select(i => Make("star" + i, hud, false)).ToArray();
-        userHealth.health1 = Make("health1", hud);
-        userHealth.health2 = Make("health2", hud);
-        userHealth.health3 = Make("health3", hud);
-        userHealth.health4 = Make("health4", hud);
-        userHealth.health5 = Make("health5", hud);
+        for (int i = 1; i <= 5; i++) Make("health" + i, hud);
         gpm.playerControls = Make("playerControls", hud);
         gpm.gunImg = new[] { "pistol", "smg", "shotgun", "rifle", "fists" }.Select(n => new Sprite { name = n }).ToArray();
         gpm.punch = new Sprite { name = "punch" };
@@ -238,6 +233,13 @@ public static class Scenes
         lm.level1CutScene = Make("level1CutScene", world);
         GameObject player = gpm.player = Make("player", world, tag: "Player", z: 10);
         vAmmoManager ammoManager = Body<vAmmoManager>(player);
+        UserHealth userHealth = player.AddComponent<UserHealth>();
+        userHealth.gpm = gpm;
+        userHealth.health1 = Find("health1");
+        userHealth.health2 = Find("health2");
+        userHealth.health3 = Find("health3");
+        userHealth.health4 = Find("health4");
+        userHealth.health5 = Find("health5");
         ammoManager.ammos = new[] { GameConstants.pistol, GameConstants.smg, GameConstants.shotgun, GameConstants.rifle }
             .Select(n => new Invector.Ammo { weaponName = n }).ToList();
         player.AddComponent<vShooterManager>();

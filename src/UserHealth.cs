@@ -18,6 +18,20 @@ public class UserHealth : MonoBehaviour
     {
     }
 
+    /// <summary>
+    /// Each hit from an object tagged "Enemy" takes a fifth of the 100 health and hides one icon,
+    /// so the fifth hit brings the slider to GamePlayManager's game over.
+    /// </summary>
+    public void OnCollisionEnter(Collision other)
+    {
+        if (other.gameObject.tag == "Enemy")
+        {
+            GameConstants.hitCount++;
+            gpm.health.value = gpm.health.value - 20;
+            changeHealth();
+        }
+    }
+
     public void changeHealth()
     {
         // Each call hides one icon, from health5 down to health1. It relies on being called after

@@ -307,17 +307,20 @@ public class WorldTests : GameTest
     }
 
     [Fact]
-    public void HitsHideHealthIconsFromTheTop()
+    public void EnemyHitsHideHealthIconsFromTheTopAndTheFifthEndsTheGame()
     {
-        Play(2);
-        UserHealth health = Find("GameManager").GetComponent<UserHealth>();
-        GameConstants.hitCount = 1;
-        health.changeHealth();
-        Assert.False(Shown("health5"));
-        Assert.True(Shown("health4"));
-        GameConstants.hitCount = 5;
-        health.changeHealth();
+        GamePlayManager gpm = Play(2);
+        Engine.Collide(Find("crate1"), gpm.player);
+        Assert.True(Shown("health5"));
+        Engine.Collide(Find("enemy1"), gpm.player);
+        Engine.Collide(Find("enemy1"), gpm.player);
+        Assert.False(Shown("health5") || Shown("health4"));
+        Assert.True(Shown("health3"));
+        Assert.Equal(60f, gpm.health.value);
+        for (int i = 0; i < 3; i++) Engine.Collide(Find("enemy1"), gpm.player);
         Assert.False(Shown("health1"));
+        Engine.Run(0.1f);
+        Assert.True(Shown("levelFailPanel"));
     }
 
     [Fact]
