@@ -7,14 +7,17 @@ public class DestroyGameObject : MonoBehaviour
     public bool isDead;
 
     /// <summary>
-    /// Counts the civilian for the wanted level, and clears isSet so that handleStars shows the
-    /// stars for the new count.
+    /// Counts the civilian for the wanted level. When the count reaches a new tier of handleStars,
+    /// isSet is cleared so that the tier's stars and police are set up, once per tier.
     /// </summary>
     public void die()
     {
         GameConstants.civilianDeadCount++;
         gpm.civilianDeathSound.Play();
-        gpm.isSet = false;
+        if (System.Array.IndexOf(new[] { 2, 5, 8, 15, 20 }, GameConstants.civilianDeadCount) >= 0)
+        {
+            gpm.isSet = false;
+        }
         gpm.handleStars();
         Destroy(gameObject);
     }

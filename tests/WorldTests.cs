@@ -81,6 +81,12 @@ public class WorldTests : GameTest
         gpm.exitCar();
         Engine.Run(0.1f);
         Assert.Single(gpm.policeParentObj.transform.Cast<Transform>());
+        gpm.enterCar();
+        Engine.Collide(Find("trafficCar"), Find("human3"));
+        gpm.exitCar();
+        Engine.Run(0.1f);
+        Assert.Equal(1, GameConstants.starCount);
+        Assert.Single(gpm.policeParentObj.transform.Cast<Transform>());
         gpm.handleCarProblem(false);
         Engine.Run(0.1f);
         Assert.Equal(2, gpm.policeParentObj.transform.Cast<Transform>().Count());
