@@ -31,28 +31,27 @@ public static class Program
     {
         string[] words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
         if (words.Length == 0) return;
+        int loads = Scenes.Loads;
         try
         {
             switch (words[0])
             {
                 case "wait": Engine.Run(float.Parse(words[1], CultureInfo.InvariantCulture)); break;
                 case "show": Show(); break;
-                case "touch": Engine.Touch(Named(words[1]), Named(words[2])); break;
-                case "part": Engine.Part(Named(words[1]), Named(words[2])); break;
-                case "hit": Engine.Collide(Named(words[1]), Named(words[2])); break;
+                case "touch": Engine.Touch(Scenes.Named(words[1]), Scenes.Named(words[2])); break;
+                case "part": Engine.Part(Scenes.Named(words[1]), Scenes.Named(words[2])); break;
+                case "hit": Engine.Collide(Scenes.Named(words[1]), Scenes.Named(words[2])); break;
                 case "spawn": Console.WriteLine("Spawned " + Scenes.Spawn(words[1], words[2]).name + " at " + words[2]); break;
                 default: Call(words); break;
             }
         }
-        catch (Exception e) when (e is FormatException || e is IndexOutOfRangeException || e is ArgumentException || e is TargetInvocationException)
+        catch (Exception e) when (e is FormatException || e is InvalidCastException || e is OverflowException || e is IndexOutOfRangeException
+            || e is ArgumentException || e is TargetInvocationException)
         {
             Console.WriteLine("Cannot do '" + line + "': " + (e.InnerException ?? e).Message);
         }
-    }
-
-    static GameObject Named(string name)
-    {
-        return Scenes.Find(name) ?? throw new ArgumentException("no object " + name);
+        // A scene that the command loaded gets its first frame, as Unity starts it before the player can press anything.
+        if (Scenes.Loads != loads) Engine.Run(0);
     }
 
     /// <summary>Calls a public method on the scene's component, as a button's OnClick does.</summary>
@@ -71,7 +70,7 @@ public static class Program
 
     static object Convert(Type type, string word)
     {
-        if (type == typeof(GameObject)) return Named(word);
+        if (type == typeof(GameObject)) return Scenes.Named(word);
         if (type == typeof(string)) return word;
         return System.Convert.ChangeType(word, type, CultureInfo.InvariantCulture);
     }

@@ -15,13 +15,14 @@ public static class Scenes
     public const string GamePlay = "GamePlay";
 
     static readonly List<GameObject> built = new List<GameObject>();
-    static bool firstBuilt;
+
+    /// <summary>How many scenes have been built; a command that changes it has loaded a scene.</summary>
+    public static int Loads { get; private set; }
 
     /// <summary>Opens the level to play, or the CharacterSelection scene, as the game's menus would.</summary>
     public static void Open(string argument)
     {
         built.Clear();
-        firstBuilt = false;
         SceneManager.sceneLoaded -= Build;
         SceneManager.sceneLoaded += Build;
         if (int.TryParse(argument, out int level))
@@ -38,6 +39,12 @@ public static class Scenes
         return built.LastOrDefault(o => o && o.name == name) ?? GameObject.Find(name);
     }
 
+    /// <summary>The object of that name, as Find gives it; a name that stands for none is refused.</summary>
+    public static GameObject Named(string name)
+    {
+        return Find(name) ?? throw new ArgumentException("no object " + name);
+    }
+
     /// <summary>The scene's component of that type, on an active object if there is one.</summary>
     public static Component FindComponent(Type type)
     {
@@ -48,8 +55,8 @@ public static class Scenes
 
     public static GameObject Spawn(string prefab, string at)
     {
-        Transform place = Find(at).transform;
-        GameObject copy = UnityEngine.Object.Instantiate(Find(prefab), place.position, place.rotation);
+        Transform place = Named(at).transform;
+        GameObject copy = UnityEngine.Object.Instantiate(Named(prefab), place.position, place.rotation);
         built.Add(copy);
         return copy;
     }
@@ -61,14 +68,11 @@ public static class Scenes
             Debug.Log(scene.name + " holds no script of this project: it loads empty.");
             return;
         }
-        if (!firstBuilt)
-        {
-            firstBuilt = true;
-            TsAdsManager ads = Make("AdsManager").AddComponent<TsAdsManager>();
-            ads.PSBannerID = "YOUR_ADMOB_ANDROID_BANNER_ID";
-            ads.PSInterstitialID = "YOUR_ADMOB_ANDROID_INTERSTITIAL_ID";
-            ads.PSUnityID = GameConstants.UnityAndroidAdID;
-        }
+        Loads++;
+        TsAdsManager ads = Make("AdsManager").AddComponent<TsAdsManager>();
+        ads.PSBannerID = "YOUR_ADMOB_ANDROID_BANNER_ID";
+        ads.PSInterstitialID = "YOUR_ADMOB_ANDROID_INTERSTITIAL_ID";
+        ads.PSUnityID = GameConstants.UnityAndroidAdID;
         if (scene.name == GamePlay) BuildGamePlay();
         else BuildCharacterSelection();
     }
