@@ -1490,7 +1490,7 @@ public class GamePlayManager : MonoBehaviour {
 	}
 
 	public void testing(){
-		LevelComplete ();
+		gameControl ();
 	}
 
 	public void ShowRewardedAd()

@@ -74,9 +74,10 @@ public class LevelTests : GameTest
     }
 
     [Fact]
-    public void KillsCountOnceAndCompleteLevelFiveTwoSecondsAfterTheFourth()
+    public void KillsCountOnceAndCompleteAndPayLevelFiveTwoSecondsAfterTheFourth()
     {
-        Play(5);
+        GamePlayManager gpm = Play(5);
+        for (int step = 1; step <= 9; step++) gpm.gameControl();
         EnemyAI[] enemies = Enumerable.Range(1, 4).Select(i => Find("enemy" + i).GetComponent<EnemyAI>()).ToArray();
         enemies[0].Damage(100);
         enemies[0].Damage(100);
@@ -87,6 +88,7 @@ public class LevelTests : GameTest
         Assert.False(Find("enemy1"));
         Engine.Run(0.2f);
         Assert.True(Shown("levelCompletePanel"));
+        Assert.Equal(300, Cash);
     }
 
     [Fact]
