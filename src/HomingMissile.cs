@@ -34,7 +34,7 @@ public class HomingMissile : MonoBehaviour
         {
             target = gameObject.transform;
 
-            Quaternion rotthree = Quaternion.LookRotation(target.position - transform.position);
+            Quaternion rotthree = Quaternion.LookRotation(transform.forward);
 
             homingMissile.MoveRotation(Quaternion.RotateTowards(transform.rotation, rotthree, turn));
 
@@ -51,7 +51,7 @@ public class HomingMissile : MonoBehaviour
         // up to 1000 degrees per second.
         homingMissile.velocity = transform.forward * missileVelocity;
 
-        Quaternion rotationTwo = Quaternion.LookRotation(target.position - transform.position);
+        Quaternion rotationTwo = Quaternion.LookRotation(target == transform ? transform.forward : target.position - transform.position);
 
         homingMissile.MoveRotation(Quaternion.RotateTowards(transform.rotation, rotationTwo, turn));
     }
@@ -87,6 +87,10 @@ public class HomingMissile : MonoBehaviour
     /// </summary>
     public IEnumerator OnCollisionEnter(Collision theCollision)
     {
+        if (missileMod == null)
+        {
+            yield break;
+        }
         if (theCollision.gameObject.tag == "target")
         {
             theCollision.collider.gameObject.GetComponent<EnemyAI>().Damage(100);

@@ -276,8 +276,10 @@ public class WorldTests : GameTest
     {
         Play(2);
         GameObject missile = Scenes.Spawn("missile", "wall");
+        missile.transform.rotation = Quaternion.LookRotation(new Vector3(1, 0, 0));
         Engine.Run(9.9f);
         Assert.Same(missile.transform, missile.GetComponent<HomingMissile>().target);
+        Assert.True(missile.transform.forward.x > 0.99f);
         Assert.True(missile);
         Engine.Run(0.2f);
         Assert.False(missile);
