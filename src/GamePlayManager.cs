@@ -1377,13 +1377,13 @@ public class GamePlayManager : MonoBehaviour {
 		}
 	}
 	public void forceEffect(GameObject obj){
-		Collider[] colliders = Physics.OverlapSphere(transform.position, 5);
+		Collider[] colliders = Physics.OverlapSphere(obj.transform.position, 5);
 		foreach (Collider hit in colliders) 
 		{
 			Rigidbody rb = hit.GetComponent<Rigidbody>();
 			if (rb != null){
 				rb.isKinematic = false;
-				rb.AddExplosionForce(1000, transform.position, 5);
+				rb.AddExplosionForce(1000, obj.transform.position, 5);
 			}
 		}
 	}

@@ -335,7 +335,7 @@ public class WorldTests : GameTest
     public void ThePushMakesNearbyBodiesDynamicAndMovesThemAway()
     {
         GamePlayManager gpm = Play(2);
-        gpm.forceEffect(null);
+        gpm.forceEffect(gpm.gameObject);
         Rigidbody crate = Find("crate1").GetComponent<Rigidbody>();
         Assert.False(crate.isKinematic);
         Assert.True(crate.velocity.x > 0);
