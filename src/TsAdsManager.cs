@@ -121,6 +121,10 @@ public class TsAdsManager : MonoBehaviour
 			return;
 		}
 
+		if(interstitial != null)
+		{
+			interstitial.Destroy();
+		}
 		interstitial = new InterstitialAd(AMInterstitialLoc);
 		interstitial.LoadAd(createAdRequest());
 	}
@@ -174,6 +178,9 @@ public class TsAdsManager : MonoBehaviour
 	{
 		string str = null;
 		str=AndroidUnityIDLoc;
+	#if UNITY_IPHONE
+		str=IOSUnityIDLoc;
+	#endif
 		
 		
 		if(PlayerPrefs.GetInt(GameConstants.removeAds,0) == 1)

@@ -69,6 +69,12 @@ namespace GoogleMobileAds.Api
             loaded = false;
             Debug.Log("AdMob interstitial shown");
         }
+
+        public void Destroy()
+        {
+            loaded = false;
+            Debug.Log("AdMob interstitial destroyed");
+        }
     }
 
     public class Reward : EventArgs
