@@ -34,9 +34,9 @@ public class HomingMissile : MonoBehaviour
         {
             target = gameObject.transform;
 
-            Quaternion rotthree = Quaternion.LookRotation(transform.forward);
+            Quaternion ownHeading = Quaternion.LookRotation(transform.forward);
 
-            homingMissile.MoveRotation(Quaternion.RotateTowards(transform.rotation, rotthree, turn));
+            homingMissile.MoveRotation(Quaternion.RotateTowards(transform.rotation, ownHeading, turn));
 
             Destroy(gameObject, 10f);
 
@@ -51,9 +51,9 @@ public class HomingMissile : MonoBehaviour
         // up to 1000 degrees per second.
         homingMissile.velocity = transform.forward * missileVelocity;
 
-        Quaternion rotationTwo = Quaternion.LookRotation(target == transform ? transform.forward : target.position - transform.position);
+        Quaternion targetRotation = Quaternion.LookRotation(target == transform ? transform.forward : target.position - transform.position);
 
-        homingMissile.MoveRotation(Quaternion.RotateTowards(transform.rotation, rotationTwo, turn));
+        homingMissile.MoveRotation(Quaternion.RotateTowards(transform.rotation, targetRotation, turn));
     }
 
     /// <summary>
@@ -64,17 +64,17 @@ public class HomingMissile : MonoBehaviour
     {
         AudioSource.PlayClipAtPoint(missileClip, transform.position);
 
-        float closetDistance = missileRange;
+        float closestDistance = missileRange;
 
-        GameObject[] otherlist = GameObject.FindGameObjectsWithTag("target");
+        GameObject[] targets = GameObject.FindGameObjectsWithTag("target");
 
-        foreach (GameObject one in otherlist)
+        foreach (GameObject candidate in targets)
         {
-            float distanceTwo = (one.transform.position - transform.position).sqrMagnitude;
-            if (distanceTwo < closetDistance)
+            float sqrDistance = (candidate.transform.position - transform.position).sqrMagnitude;
+            if (sqrDistance < closestDistance)
             {
-                closetDistance = distanceTwo;
-                target = one.transform;
+                closestDistance = sqrDistance;
+                target = candidate.transform;
 
             }
         }
