@@ -1466,30 +1466,30 @@ public class GamePlayManager : MonoBehaviour {
 		}
 
 		if (GameConstants.activeLevel == 5 && GameConstants.enemyDeadCount == 4 && !oneTimeCheck) {
-			Invoke ("testing", 2f);
+			Invoke ("continueAfterKills", 2f);
 			oneTimeCheck = true;
 		}
 
 		if (GameConstants.activeLevel == 6 && GameConstants.enemyDeadCount == 5 && !oneTimeCheck) {
-			Invoke ("testing", 2f);
+			Invoke ("continueAfterKills", 2f);
 			oneTimeCheck = true;
 		}
 		if (GameConstants.activeLevel == 7 && GameConstants.enemyDeadCount == 5 && !oneTimeCheck) {
-			Invoke ("testing", 2f);
+			Invoke ("continueAfterKills", 2f);
 			oneTimeCheck = true;
 		}
 		if (GameConstants.activeLevel == 8 && GameConstants.enemyDeadCount == 7 && !oneTimeCheck) {
-			Invoke ("testing", 2f);
+			Invoke ("continueAfterKills", 2f);
 			oneTimeCheck = true;
 		}
 		if (GameConstants.activeLevel == 9 && GameConstants.enemyDeadCount == 9 && !oneTimeCheck) {
-			Invoke ("testing", 2f);
+			Invoke ("continueAfterKills", 2f);
 			oneTimeCheck = true;
 		}
 
 	}
 
-	public void testing(){
+	public void continueAfterKills(){
 		gameControl ();
 	}
 
@@ -1540,7 +1540,7 @@ public class GamePlayManager : MonoBehaviour {
 		pausePanel.SetActive (true);
 	}
 	public void resumeGame(){
-		Invoke("testing1",0.4f);
+		Invoke("clearPauseCheck",0.4f);
 		BtnSound.Play ();
 		Time.timeScale = 1;
 		minimap.SetActive (true);
@@ -1549,7 +1549,7 @@ public class GamePlayManager : MonoBehaviour {
 		pausePanel.SetActive (false);
 	}
 
-	public void testing1(){
+	public void clearPauseCheck(){
 		GameConstants.pauseCheck = false;
 	}
 
@@ -1758,7 +1758,7 @@ public class GamePlayManager : MonoBehaviour {
 		iTween.CameraFadeAdd ();
 		iTween.CameraFadeTo (iTween.Hash ("amount", 0f, "time", 0.8));
 	}
-	public void WTF(){
+	public void saveRifleAmmo(){
 		Debug.Log ("1");
 		saveAmmo (GameConstants.rifle, 3, 25, 25);
 		Debug.Log ("7");
@@ -1776,7 +1776,7 @@ public class GamePlayManager : MonoBehaviour {
 			PlayerPrefs.SetInt (GameConstants.rifle, 25);
 			PlayerPrefs.SetInt (GameConstants.rifle2, 25);
 			PlayerPrefs.Save ();
-			Invoke ("WTF", 3);
+			Invoke ("saveRifleAmmo", 3);
 			Debug.Log ("start");
 			toggleQuestionPanel (false);
 			toggleGunStorePanel (false);
