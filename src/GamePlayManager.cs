@@ -1591,9 +1591,8 @@ public class GamePlayManager : MonoBehaviour {
 		if (GameConstants.activeLevel >= PlayerPrefs.GetInt (GameConstants.unlockedLevels, 0)) {
 			
 			GameConstants.activeLevel++;
-			int temp = GameConstants.activeLevel;
-			Debug.Log ("temp: " + temp);
-			PlayerPrefs.SetInt (GameConstants.unlockedLevels, temp);
+			Debug.Log ("temp: " + GameConstants.activeLevel);
+			PlayerPrefs.SetInt (GameConstants.unlockedLevels, GameConstants.activeLevel);
 			PlayerPrefs.Save ();
 		}else{
 			GameConstants.activeLevel++;

@@ -1,5 +1,4 @@
 using System;
-using System.Runtime.CompilerServices;
 using UnityEngine;
 using UnityEngine.Advertisements;
 using UnityEngine.UI;
@@ -176,8 +175,7 @@ public class TsAdsManager : MonoBehaviour
 	/// </summary>
 	public void InitializeUnityAds()
 	{
-		string str = null;
-		str=AndroidUnityIDLoc;
+		string str = AndroidUnityIDLoc;
 	#if UNITY_IPHONE
 		str=IOSUnityIDLoc;
 	#endif
@@ -197,8 +195,6 @@ public class TsAdsManager : MonoBehaviour
 	
 	public static void ShowUnityAd()
 	{
-		string str = null;
-		str = AndroidUnityIDLoc;
 		if(PlayerPrefs.GetInt(GameConstants.removeAds,0) == 1)
 		{
 			return;
