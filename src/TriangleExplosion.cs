@@ -86,8 +86,8 @@ public class TriangleExplosion : MonoBehaviour
 				GO.AddComponent<BoxCollider>();
 				// The blast origin is jittered up to 0.5 units sideways and up to 0.5 above the
 				// object. The force is 300–500 with a radius of 5.
-				Vector3 temp = new Vector3(transform.position.x + Random.Range(-.5f,.5f),transform.position.y + Random.Range(0,.5f),transform.position.z + Random.Range(-.5f,.5f));
-				GO.AddComponent<Rigidbody>().AddExplosionForce(Random.Range(300,500),temp,5); 
+				Vector3 blastOrigin = new Vector3(transform.position.x + Random.Range(-.5f,.5f),transform.position.y + Random.Range(0,.5f),transform.position.z + Random.Range(-.5f,.5f));
+				GO.AddComponent<Rigidbody>().AddExplosionForce(Random.Range(300,500),blastOrigin,5); 
 				// Fragments are removed after 5 to 10 seconds.
 				Destroy(GO,5+Random.Range(0.0f,5.0f));
 			}
