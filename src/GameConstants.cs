@@ -36,17 +36,17 @@ public static class GameConstants
     public static string shotgun = "Shotgun";
     public static string rifle = "Assault Rifle";
     /// <summary>
-    /// The numbered variants are separate literals, not derived: changing rifle to "Rifle" leaves
-    /// rifle2 as "Assault Rifle2".
+    /// The keys for the ammo loaded in each gun and for each unlocked gun are separate literals, not
+    /// derived: changing rifle to "Rifle" leaves rifleLoaded as "Assault Rifle2".
     /// </summary>
-    public static string pistol2 = "Handgun2";
-    public static string smg2 = "SMG2";
-    public static string shotgun2 = "Shotgun2";
-    public static string rifle2 = "Assault Rifle2";
-    public static string pistol3 = "Handgun3";
-    public static string smg3 = "SMG3";
-    public static string shotgun3 = "Shotgun3";
-    public static string rifle3 = "Assault Rifle3";
+    public static string pistolLoaded = "Handgun2";
+    public static string smgLoaded = "SMG2";
+    public static string shotgunLoaded = "Shotgun2";
+    public static string rifleLoaded = "Assault Rifle2";
+    public static string pistolUnlocked = "Handgun3";
+    public static string smgUnlocked = "SMG3";
+    public static string shotgunUnlocked = "Shotgun3";
+    public static string rifleUnlocked = "Assault Rifle3";
     public static string privacy = "privacy";
     public static string startCheck = "startCheck";
     public static string AdmobRewardedVideoID = "YOUR_ADMOB_ANDROID_REWARDED_VIDEO_ID";

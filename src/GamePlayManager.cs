@@ -128,7 +128,7 @@ public class GamePlayManager : MonoBehaviour {
 	public void buyThisBullets(int val){
 		switch(val){
 		case 1:
-			if (PlayerPrefs.GetInt(GameConstants.pistol3) == 1) {
+			if (PlayerPrefs.GetInt(GameConstants.pistolUnlocked) == 1) {
 				if (PlayerPrefs.GetInt (GameConstants.currency) >= 200) {
 					saveAmmo (GameConstants.pistol, 0, 8, 92);
 					PlayerPrefs.SetInt (GameConstants.currency, PlayerPrefs.GetInt (GameConstants.currency) - 200);
@@ -144,7 +144,7 @@ public class GamePlayManager : MonoBehaviour {
 			}
 			break;
 		case 2:
-			if (PlayerPrefs.GetInt(GameConstants.smg3) == 1) {
+			if (PlayerPrefs.GetInt(GameConstants.smgUnlocked) == 1) {
 				if (PlayerPrefs.GetInt (GameConstants.currency) >= 400) {
 					saveAmmo (GameConstants.smg, 1, 25, 75);
 					PlayerPrefs.SetInt (GameConstants.currency, PlayerPrefs.GetInt (GameConstants.currency) - 400);
@@ -160,7 +160,7 @@ public class GamePlayManager : MonoBehaviour {
 			}
 			break;
 		case 3:
-			if (PlayerPrefs.GetInt(GameConstants.shotgun3) == 1) {
+			if (PlayerPrefs.GetInt(GameConstants.shotgunUnlocked) == 1) {
 				if (PlayerPrefs.GetInt (GameConstants.currency) >= 600) {
 					saveAmmo (GameConstants.shotgun, 2, 8, 92);
 					PlayerPrefs.SetInt (GameConstants.currency, PlayerPrefs.GetInt (GameConstants.currency) - 600);
@@ -176,7 +176,7 @@ public class GamePlayManager : MonoBehaviour {
 			}
 			break;
 		case 4:
-			if (PlayerPrefs.GetInt(GameConstants.rifle3) == 1) {
+			if (PlayerPrefs.GetInt(GameConstants.rifleUnlocked) == 1) {
 				if (PlayerPrefs.GetInt (GameConstants.currency) >= 800) {
 					saveAmmo (GameConstants.rifle, 3, 25, 75);
 					PlayerPrefs.SetInt (GameConstants.currency, PlayerPrefs.GetInt (GameConstants.currency) - 800);
@@ -198,9 +198,9 @@ public class GamePlayManager : MonoBehaviour {
 	public void buyThisGun(int val){
 		switch (val) {
 		case 1:
-			if (PlayerPrefs.GetInt(GameConstants.pistol3) == 1) {
+			if (PlayerPrefs.GetInt(GameConstants.pistolUnlocked) == 1) {
 			}	else if (PlayerPrefs.GetInt (GameConstants.currency) >= 300) {
-				PlayerPrefs.SetInt (GameConstants.pistol3, 1);
+				PlayerPrefs.SetInt (GameConstants.pistolUnlocked, 1);
 				saveAmmo(GameConstants.pistol,0,8,8);
 				PlayerPrefs.SetInt (GameConstants.currency, PlayerPrefs.GetInt (GameConstants.currency) - 300);
 				PlayerPrefs.Save ();
@@ -212,10 +212,10 @@ public class GamePlayManager : MonoBehaviour {
 			}
 			break;
 		case 2:
-			if (PlayerPrefs.GetInt(GameConstants.smg3) == 1) {
+			if (PlayerPrefs.GetInt(GameConstants.smgUnlocked) == 1) {
 				Debug.Log("hahah 2");
 			}else if (PlayerPrefs.GetInt (GameConstants.currency) >= 700) {
-				PlayerPrefs.SetInt (GameConstants.smg3, 1);
+				PlayerPrefs.SetInt (GameConstants.smgUnlocked, 1);
 				saveAmmo(GameConstants.smg,1,25,25);
 				PlayerPrefs.SetInt (GameConstants.currency, PlayerPrefs.GetInt (GameConstants.currency) - 700);
 				PlayerPrefs.Save ();
@@ -910,20 +910,20 @@ public class GamePlayManager : MonoBehaviour {
 		
 		Invector.Ammo ammo = ammoManager.ammos.Find(_ammo => _ammo.weaponName.Equals(GameConstants.pistol));
 		PlayerPrefs.SetInt (GameConstants.pistol, ammo.count);
-		PlayerPrefs.SetInt (GameConstants.pistol2, Guns [0].GetComponent<vShooterWeapon> ().ammo);
+		PlayerPrefs.SetInt (GameConstants.pistolLoaded, Guns [0].GetComponent<vShooterWeapon> ().ammo);
 
 
 		ammo = ammoManager.ammos.Find(_ammo => _ammo.weaponName.Equals(GameConstants.smg));
 		PlayerPrefs.SetInt (GameConstants.smg, ammo.count);
-		PlayerPrefs.SetInt (GameConstants.smg2, Guns [1].GetComponent<vShooterWeapon> ().ammo);
+		PlayerPrefs.SetInt (GameConstants.smgLoaded, Guns [1].GetComponent<vShooterWeapon> ().ammo);
 
 		ammo = ammoManager.ammos.Find(_ammo => _ammo.weaponName.Equals(GameConstants.shotgun));
 		PlayerPrefs.SetInt (GameConstants.shotgun, ammo.count);
-		PlayerPrefs.SetInt (GameConstants.shotgun2, Guns [2].GetComponent<vShooterWeapon> ().ammo);
+		PlayerPrefs.SetInt (GameConstants.shotgunLoaded, Guns [2].GetComponent<vShooterWeapon> ().ammo);
 
 		ammo = ammoManager.ammos.Find(_ammo => _ammo.weaponName.Equals(GameConstants.rifle));
 		PlayerPrefs.SetInt (GameConstants.rifle, ammo.count);
-		PlayerPrefs.SetInt (GameConstants.rifle2, Guns [3].GetComponent<vShooterWeapon> ().ammo);
+		PlayerPrefs.SetInt (GameConstants.rifleLoaded, Guns [3].GetComponent<vShooterWeapon> ().ammo);
 
 		ammoManager.UpdateTotalAmmo ();
 	}
@@ -932,19 +932,19 @@ public class GamePlayManager : MonoBehaviour {
 
 		Invector.Ammo ammo = ammoManager.ammos.Find(_ammo => _ammo.weaponName.Equals(GameConstants.pistol));
 		ammo.count = PlayerPrefs.GetInt (GameConstants.pistol, 0);
-		Guns [0].GetComponent<vShooterWeapon> ().ammo = PlayerPrefs.GetInt (GameConstants.pistol2, 0);
+		Guns [0].GetComponent<vShooterWeapon> ().ammo = PlayerPrefs.GetInt (GameConstants.pistolLoaded, 0);
 
 		ammo = ammoManager.ammos.Find(_ammo => _ammo.weaponName.Equals(GameConstants.smg));
 		ammo.count = PlayerPrefs.GetInt (GameConstants.smg, 0);
-		Guns [1].GetComponent<vShooterWeapon> ().ammo = PlayerPrefs.GetInt (GameConstants.smg2, 0);
+		Guns [1].GetComponent<vShooterWeapon> ().ammo = PlayerPrefs.GetInt (GameConstants.smgLoaded, 0);
 
 		ammo = ammoManager.ammos.Find(_ammo => _ammo.weaponName.Equals(GameConstants.shotgun));
 		ammo.count = PlayerPrefs.GetInt (GameConstants.shotgun, 0);
-		Guns [2].GetComponent<vShooterWeapon> ().ammo = PlayerPrefs.GetInt (GameConstants.shotgun2, 0);
+		Guns [2].GetComponent<vShooterWeapon> ().ammo = PlayerPrefs.GetInt (GameConstants.shotgunLoaded, 0);
 
 		ammo = ammoManager.ammos.Find(_ammo => _ammo.weaponName.Equals(GameConstants.rifle));
 		ammo.count = PlayerPrefs.GetInt (GameConstants.rifle, 0);
-		Guns [3].GetComponent<vShooterWeapon> ().ammo = PlayerPrefs.GetInt (GameConstants.rifle2, 0);
+		Guns [3].GetComponent<vShooterWeapon> ().ammo = PlayerPrefs.GetInt (GameConstants.rifleLoaded, 0);
 
 		ammoManager.UpdateTotalAmmo ();
 	}
@@ -964,7 +964,7 @@ public class GamePlayManager : MonoBehaviour {
 	public void changeGun(){	// gun switch
 		switch (activeGun) {
 		case 1:
-			if (PlayerPrefs.GetInt(GameConstants.pistol3) == 1) {
+			if (PlayerPrefs.GetInt(GameConstants.pistolUnlocked) == 1) {
 				Guns [0].SetActive (true);
 				Guns [1].SetActive (false);
 				Guns [2].SetActive (false);
@@ -978,7 +978,7 @@ public class GamePlayManager : MonoBehaviour {
 			}
 			break;
 		case 2:
-			if (PlayerPrefs.GetInt(GameConstants.smg3) == 1) {
+			if (PlayerPrefs.GetInt(GameConstants.smgUnlocked) == 1) {
 				Guns [0].SetActive (false);
 				Guns [1].SetActive (true);
 				Guns [2].SetActive (false);
@@ -992,7 +992,7 @@ public class GamePlayManager : MonoBehaviour {
 			}
 			break;
 		case 3:
-			if (PlayerPrefs.GetInt(GameConstants.shotgun3) == 1) {
+			if (PlayerPrefs.GetInt(GameConstants.shotgunUnlocked) == 1) {
 				Guns [0].SetActive (false);
 				Guns [1].SetActive (false);
 				Guns [2].SetActive (true);
@@ -1006,7 +1006,7 @@ public class GamePlayManager : MonoBehaviour {
 			}
 			break;
 		case 4:
-			if (PlayerPrefs.GetInt(GameConstants.rifle3) == 1) {
+			if (PlayerPrefs.GetInt(GameConstants.rifleUnlocked) == 1) {
 				Guns [0].SetActive (false);
 				Guns [1].SetActive (false);
 				Guns [2].SetActive (false);
@@ -1045,7 +1045,7 @@ public class GamePlayManager : MonoBehaviour {
 		}
 		switch (activeGun) {
 		case 1:
-			if (PlayerPrefs.GetInt (GameConstants.pistol3) == 1) {
+			if (PlayerPrefs.GetInt (GameConstants.pistolUnlocked) == 1) {
 				Guns [0].SetActive (true);
 				Guns [1].SetActive (false);
 				Guns [2].SetActive (false);
@@ -1059,7 +1059,7 @@ public class GamePlayManager : MonoBehaviour {
 			}
 			break;
 		case 2:
-			if (PlayerPrefs.GetInt (GameConstants.smg3) == 1) {
+			if (PlayerPrefs.GetInt (GameConstants.smgUnlocked) == 1) {
 				Guns [0].SetActive (false);
 				Guns [1].SetActive (true);
 				Guns [2].SetActive (false);
@@ -1073,7 +1073,7 @@ public class GamePlayManager : MonoBehaviour {
 			}
 			break;
 		case 3:
-			if (PlayerPrefs.GetInt (GameConstants.shotgun3) == 1) {
+			if (PlayerPrefs.GetInt (GameConstants.shotgunUnlocked) == 1) {
 				Guns [0].SetActive (false);
 				Guns [1].SetActive (false);
 				Guns [2].SetActive (true);
@@ -1087,7 +1087,7 @@ public class GamePlayManager : MonoBehaviour {
 			}
 			break;
 		case 4:
-			if (PlayerPrefs.GetInt (GameConstants.rifle3) == 1) {
+			if (PlayerPrefs.GetInt (GameConstants.rifleUnlocked) == 1) {
 				Guns [0].SetActive (false);
 				Guns [1].SetActive (false);
 				Guns [2].SetActive (false);
@@ -1129,7 +1129,7 @@ public class GamePlayManager : MonoBehaviour {
 		}
 		switch (activeGun) {
 		case 1:
-			if (PlayerPrefs.GetInt(GameConstants.pistol3) == 1) {
+			if (PlayerPrefs.GetInt(GameConstants.pistolUnlocked) == 1) {
 				Guns [0].SetActive (true);
 				Guns [1].SetActive (false);
 				Guns [2].SetActive (false);
@@ -1143,7 +1143,7 @@ public class GamePlayManager : MonoBehaviour {
 			}
 			break;
 		case 2:
-			if (PlayerPrefs.GetInt(GameConstants.smg3) == 1) {
+			if (PlayerPrefs.GetInt(GameConstants.smgUnlocked) == 1) {
 				Guns [0].SetActive (false);
 				Guns [1].SetActive (true);
 				Guns [2].SetActive (false);
@@ -1157,7 +1157,7 @@ public class GamePlayManager : MonoBehaviour {
 			}
 			break;
 		case 3:
-			if (PlayerPrefs.GetInt(GameConstants.shotgun3) == 1) {
+			if (PlayerPrefs.GetInt(GameConstants.shotgunUnlocked) == 1) {
 				Guns [0].SetActive (false);
 				Guns [1].SetActive (false);
 				Guns [2].SetActive (true);
@@ -1171,7 +1171,7 @@ public class GamePlayManager : MonoBehaviour {
 			}
 			break;
 		case 4:
-			if (PlayerPrefs.GetInt(GameConstants.rifle3) == 1) {
+			if (PlayerPrefs.GetInt(GameConstants.rifleUnlocked) == 1) {
 				Guns [0].SetActive (false);
 				Guns [1].SetActive (false);
 				Guns [2].SetActive (false);
@@ -1771,9 +1771,9 @@ public class GamePlayManager : MonoBehaviour {
         switch (product.id)
         {
 		case "android.test.purchased":
-			PlayerPrefs.SetInt (GameConstants.rifle3, 1);
+			PlayerPrefs.SetInt (GameConstants.rifleUnlocked, 1);
 			PlayerPrefs.SetInt (GameConstants.rifle, 25);
-			PlayerPrefs.SetInt (GameConstants.rifle2, 25);
+			PlayerPrefs.SetInt (GameConstants.rifleLoaded, 25);
 			PlayerPrefs.Save ();
 			Invoke ("saveRifleAmmo", 3);
 			Debug.Log ("start");
@@ -1789,18 +1789,18 @@ public class GamePlayManager : MonoBehaviour {
             Analytics.LogEvent("InAppPurchase", "removeAds", 1);
             break;
 		case "smg.mmg.unlockselection":
-            PlayerPrefs.SetInt(GameConstants.pistol3, 1);
-			PlayerPrefs.SetInt(GameConstants.smg3, 1);
-			PlayerPrefs.SetInt(GameConstants.shotgun3, 1);
-			PlayerPrefs.SetInt(GameConstants.rifle3, 1);
+            PlayerPrefs.SetInt(GameConstants.pistolUnlocked, 1);
+			PlayerPrefs.SetInt(GameConstants.smgUnlocked, 1);
+			PlayerPrefs.SetInt(GameConstants.shotgunUnlocked, 1);
+			PlayerPrefs.SetInt(GameConstants.rifleUnlocked, 1);
 			PlayerPrefs.SetInt(GameConstants.pistol, 8);
 			PlayerPrefs.SetInt(GameConstants.smg, 25);
 			PlayerPrefs.SetInt(GameConstants.shotgun, 8);
 			PlayerPrefs.SetInt(GameConstants.rifle, 25);
-			PlayerPrefs.SetInt(GameConstants.pistol2, 8);
-			PlayerPrefs.SetInt(GameConstants.smg2, 25);
-			PlayerPrefs.SetInt(GameConstants.shotgun2, 8);
-			PlayerPrefs.SetInt(GameConstants.rifle2, 25);
+			PlayerPrefs.SetInt(GameConstants.pistolLoaded, 8);
+			PlayerPrefs.SetInt(GameConstants.smgLoaded, 25);
+			PlayerPrefs.SetInt(GameConstants.shotgunLoaded, 8);
+			PlayerPrefs.SetInt(GameConstants.rifleLoaded, 25);
             PlayerPrefs.Save();
             Debug.Log("unlock Slection Complete: ");
             Analytics.LogEvent("InAppPurchase", "UnlcokSelection", 1);
@@ -1813,27 +1813,27 @@ public class GamePlayManager : MonoBehaviour {
             break;
 		case "smg.mmg.unlockall":
 			PlayerPrefs.SetInt(GameConstants.removeAds, 1);
-			PlayerPrefs.SetInt (GameConstants.pistol3, 1);
-			PlayerPrefs.SetInt(GameConstants.smg3, 1);
-			PlayerPrefs.SetInt(GameConstants.shotgun3, 1);
-			PlayerPrefs.SetInt(GameConstants.rifle3, 1);
+			PlayerPrefs.SetInt (GameConstants.pistolUnlocked, 1);
+			PlayerPrefs.SetInt(GameConstants.smgUnlocked, 1);
+			PlayerPrefs.SetInt(GameConstants.shotgunUnlocked, 1);
+			PlayerPrefs.SetInt(GameConstants.rifleUnlocked, 1);
 			PlayerPrefs.SetInt(GameConstants.pistol, 8);
 			PlayerPrefs.SetInt(GameConstants.smg, 25);
 			PlayerPrefs.SetInt(GameConstants.shotgun, 8);
 			PlayerPrefs.SetInt(GameConstants.rifle, 25);
-			PlayerPrefs.SetInt(GameConstants.pistol2, 8);
-			PlayerPrefs.SetInt(GameConstants.smg2, 25);
-			PlayerPrefs.SetInt(GameConstants.shotgun2, 8);
-			PlayerPrefs.SetInt(GameConstants.rifle2, 25);
+			PlayerPrefs.SetInt(GameConstants.pistolLoaded, 8);
+			PlayerPrefs.SetInt(GameConstants.smgLoaded, 25);
+			PlayerPrefs.SetInt(GameConstants.shotgunLoaded, 8);
+			PlayerPrefs.SetInt(GameConstants.rifleLoaded, 25);
 			PlayerPrefs.SetInt (GameConstants.unlockedLevels, 10);
             PlayerPrefs.Save();
             Debug.Log("unlock ALll Complete: ");
             Analytics.LogEvent("InAppPurchase", "unlockAll", 1);
             break;
 		case "smg.mmg.unlockshotgun":
-			PlayerPrefs.SetInt(GameConstants.shotgun3, 1);
+			PlayerPrefs.SetInt(GameConstants.shotgunUnlocked, 1);
 			PlayerPrefs.SetInt(GameConstants.shotgun, 8);
-			PlayerPrefs.SetInt(GameConstants.shotgun2, 8);
+			PlayerPrefs.SetInt(GameConstants.shotgunLoaded, 8);
 			PlayerPrefs.Save();
 			saveAmmo(GameConstants.shotgun,2,8,8);
 			toggleQuestionPanel (false);
@@ -1841,9 +1841,9 @@ public class GamePlayManager : MonoBehaviour {
 			Analytics.LogEvent("InAppPurchase", "UnlockShotgun", 1);
 			break;
 		case "smg.mmg.unlockrifle":
-			PlayerPrefs.SetInt(GameConstants.rifle3 , 1);
+			PlayerPrefs.SetInt(GameConstants.rifleUnlocked , 1);
 			PlayerPrefs.SetInt(GameConstants.rifle, 25);
-			PlayerPrefs.SetInt(GameConstants.rifle2, 25);
+			PlayerPrefs.SetInt(GameConstants.rifleLoaded, 25);
 			PlayerPrefs.Save();
 			saveAmmo(GameConstants.rifle,3,25,25);
 			Analytics.LogEvent("InAppPurchase", "UnlockRifle", 1);

@@ -279,7 +279,7 @@ public class LevelTests : GameTest
     public void AmmoIsLoadedAtStartAndSavedOnLeaving()
     {
         PlayerPrefs.SetInt(GameConstants.rifle, 30);
-        PlayerPrefs.SetInt(GameConstants.rifle2, 7);
+        PlayerPrefs.SetInt(GameConstants.rifleLoaded, 7);
         GamePlayManager gpm = Play(2);
         vAmmoManager ammo = gpm.player.GetComponent<vAmmoManager>();
         Assert.Equal(30, ammo.ammos[3].count);

@@ -21,7 +21,7 @@ public class StoreTests : GameTest
         GamePlayManager gpm = PlayWithCash(1000);
         gpm.buyThisGun(2);
         Assert.Equal(300, Cash);
-        Assert.Equal(1, PlayerPrefs.GetInt(GameConstants.smg3));
+        Assert.Equal(1, PlayerPrefs.GetInt(GameConstants.smgUnlocked));
         Assert.Equal(25, gpm.Guns[1].GetComponent<vShooterWeapon>().ammo);
         Assert.Equal(25, gpm.player.GetComponent<vAmmoManager>().ammos[1].count);
         Assert.False(Shown("questionPanel") || Shown("gunStorePanel"));
@@ -35,9 +35,9 @@ public class StoreTests : GameTest
         gpm.buyThisGun(1);
         Assert.True(Shown("notEnoughPanel"));
         Assert.False(Shown("gunStorePanel"));
-        Assert.Equal(0, PlayerPrefs.GetInt(GameConstants.pistol3));
+        Assert.Equal(0, PlayerPrefs.GetInt(GameConstants.pistolUnlocked));
 
-        PlayerPrefs.SetInt(GameConstants.pistol3, 1);
+        PlayerPrefs.SetInt(GameConstants.pistolUnlocked, 1);
         gpm = PlayWithCash(1000);
         gpm.buyThisGun(1);
         Assert.Equal(1000, Cash);
@@ -47,7 +47,7 @@ public class StoreTests : GameTest
     [Fact]
     public void AmmoIsSoldForOwnedGunsOnlyAndWithinTheCash()
     {
-        PlayerPrefs.SetInt(GameConstants.rifle3, 1);
+        PlayerPrefs.SetInt(GameConstants.rifleUnlocked, 1);
         GamePlayManager gpm = PlayWithCash(1000);
         gpm.buyThisBullets(4);
         Assert.Equal(200, Cash);
@@ -69,8 +69,8 @@ public class StoreTests : GameTest
     [Fact]
     public void WeaponsCyclePastUnownedGunsToTheFists()
     {
-        PlayerPrefs.SetInt(GameConstants.pistol3, 1);
-        PlayerPrefs.SetInt(GameConstants.rifle3, 1);
+        PlayerPrefs.SetInt(GameConstants.pistolUnlocked, 1);
+        PlayerPrefs.SetInt(GameConstants.rifleUnlocked, 1);
         GamePlayManager gpm = Play(2);
         Animator animator = gpm.player.GetComponent<Animator>();
         vShooterManager shooter = gpm.player.GetComponent<vShooterManager>();
@@ -103,8 +103,8 @@ public class StoreTests : GameTest
         GamePlayManager gpm = Play(2);
         gpm.onSuccess(new Sdkbox.Product { id = "smg.mmg.unlockall", name = "Unlock All" });
         Assert.Equal(1, PlayerPrefs.GetInt(GameConstants.removeAds));
-        Assert.Equal(1, PlayerPrefs.GetInt(GameConstants.shotgun3));
-        Assert.Equal(25, PlayerPrefs.GetInt(GameConstants.rifle2));
+        Assert.Equal(1, PlayerPrefs.GetInt(GameConstants.shotgunUnlocked));
+        Assert.Equal(25, PlayerPrefs.GetInt(GameConstants.rifleLoaded));
         Assert.Equal(10, PlayerPrefs.GetInt(GameConstants.unlockedLevels));
         Assert.Contains("Analytics design event: InAppPurchase:unlockAll:1", Log);
 
